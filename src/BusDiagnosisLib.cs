@@ -35,13 +35,19 @@ namespace BelneVel.BusDiagnosis
 			}
 		}
 
+		/// <summary>
+		/// Releases only what is a COM object; without COM there is nothing to release.
+		/// </summary>
 		private static void ReleaseComObjects()
 		{
-			Marshal.ReleaseComObject(syncIO);
+			if(Marshal.IsComObject(syncIO))
+				Marshal.ReleaseComObject(syncIO);
 			syncIO=null;
-			Marshal.ReleaseComObject(syncVar);
+			if(Marshal.IsComObject(syncVar))
+				Marshal.ReleaseComObject(syncVar);
 			syncVar = null;
-			Marshal.ReleaseComObject(ksf);
+			if(Marshal.IsComObject(ksf))
+				Marshal.ReleaseComObject(ksf);
 			ksf = null;
 		}
 
