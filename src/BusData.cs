@@ -59,7 +59,8 @@ namespace BelneVel.BusDiagnosis
 			int v1 = byteStream.NextValue;
 			int v2 = byteStream.NextValue;
 			int sum = v1*0x0100+v2;
-			participants = new Participant[sum];	
+			// Past the end both bytes read -1, so a dump cut short here counts no participants.
+			participants = new Participant[Math.Max(sum, 0)];	
 		}
 
 		private void  ReadCountParams(ByteStream byteStream)
@@ -67,7 +68,7 @@ namespace BelneVel.BusDiagnosis
 			int v1 = byteStream.NextValue;
 			int v2 = byteStream.NextValue;
 			int sum = v1*0x0100+v2;
-			paramNames = new string[sum];	
+			paramNames = new string[Math.Max(sum, 0)];	
 		}
 
 		private void ReadParamNames(ByteStream byteStream)

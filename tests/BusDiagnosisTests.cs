@@ -120,6 +120,15 @@ namespace BelneVel.BusDiagnosis.Tests
 			Assert.Equal(new string[] { text }, Texts(data.Participants[0]));
 		}
 
+		[Fact]
+		public void DecodesAnEmptyDumpAsNoParticipants()
+		{
+			BusData data = new BusData(new ByteStream(new byte[0]));
+
+			Assert.Empty(data.ParamNames);
+			Assert.Empty(data.Participants);
+		}
+
 		[Theory]
 		[InlineData(true, EKIOControl.IoOutActiv)]
 		[InlineData(false, EKIOControl.IoOutPassiv)]
