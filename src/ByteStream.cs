@@ -27,8 +27,7 @@ namespace BelneVel.BusDiagnosis
 				// values.
 				if(pos>=stream.Length)
 					return -1;
-				byte l = stream[pos];
-				int val = (int) l;
+				int val = stream[pos];
 				pos++;
 				return val;
 			}
@@ -39,8 +38,7 @@ namespace BelneVel.BusDiagnosis
 		{
 			get
 			{
-				int val = NextValue;
-				return (Param.Types) val;
+				return (Param.Types) NextValue;
 			}
 		}
 
