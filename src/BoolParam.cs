@@ -12,8 +12,8 @@ namespace BelneVel.BusDiagnosis
 		/// </summary>
 		public BoolParam(ByteStream stream)
 		{
-			int count = stream.NextValue;
-			if(count==1)
+			int value = stream.NextValue;
+			if(value==1)
 				val=true;
 			else
 				val = false;
