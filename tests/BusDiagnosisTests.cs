@@ -23,12 +23,12 @@ namespace BelneVel.BusDiagnosis.Tests
 		/// A dump: big-endian type, participant count and name count, each name tagged as a
 		/// string, then the participants' tagged values.
 		/// </summary>
-		private static byte[] Dump(int type, int participants, string[] names, params byte[] values)
+		private static byte[] Dump(BusData.Types type, int participants, string[] names, params byte[] values)
 		{
-			List<byte> dump = new List<byte> { (byte)(type >> 8), (byte)type, 0, (byte)participants, 0, (byte)names.Length };
+			List<byte> dump = new List<byte> { (byte)((int)type >> 8), (byte)type, 0, (byte)participants, 0, (byte)names.Length };
 			foreach(string name in names)
 			{
-				dump.Add(20);
+				dump.Add((byte)Param.Types.String);
 				dump.Add((byte)name.Length);
 				dump.AddRange(name.Select(c => (byte)c));
 			}
@@ -45,7 +45,7 @@ namespace BelneVel.BusDiagnosis.Tests
 		public void ReadsTheDiagnosisOfTheBusThatBusStateNames()
 		{
 			Controller.Variables["$BUS_STATE"] = "2";
-			Controller.Dumps[1] = Dump(0x0b, 2, new string[] { "Nr", "On" }, 1, 7, 10, 1, 1, 8, 10, 0);
+			Controller.Dumps[1] = Dump(BusData.Types.PFBMS, 2, new string[] { "Nr", "On" }, 1, 7, 10, 1, 1, 8, 10, 0);
 
 			BusData data = BusDiagnosisLib.GetBusData(true);
 
@@ -63,8 +63,8 @@ namespace BelneVel.BusDiagnosis.Tests
 		public void ChoosesTheBusFromTheBitsOfBusState(string busState, BusData.Types type)
 		{
 			Controller.Variables["$BUS_STATE"] = busState;
-			Controller.Dumps[1] = Dump(0x01, 0, new string[0]);
-			Controller.Dumps[15] = Dump(0x0f, 0, new string[0]);
+			Controller.Dumps[1] = Dump(BusData.Types.IBS_ISA, 0, new string[0]);
+			Controller.Dumps[15] = Dump(BusData.Types.IBS_PCI, 0, new string[0]);
 
 			Assert.Equal(type, BusDiagnosisLib.GetBusData(true).Type);
 		}
@@ -77,7 +77,7 @@ namespace BelneVel.BusDiagnosis.Tests
 		{
 			if(busState != null)
 				Controller.Variables["$BUS_STATE"] = busState;
-			Controller.Dumps[15] = Dump(0x0f, 0, new string[0]);
+			Controller.Dumps[15] = Dump(BusData.Types.IBS_PCI, 0, new string[0]);
 
 			BusData data = BusDiagnosisLib.GetBusData(true);
 
@@ -89,9 +89,9 @@ namespace BelneVel.BusDiagnosis.Tests
 		public void KeepsTheDiagnosisUntilRefreshed()
 		{
 			Controller.Variables["$BUS_STATE"] = "2";
-			Controller.Dumps[1] = Dump(0x01, 0, new string[0]);
+			Controller.Dumps[1] = Dump(BusData.Types.IBS_ISA, 0, new string[0]);
 			BusData first = BusDiagnosisLib.GetBusData(true);
-			Controller.Dumps[1] = Dump(0x0f, 0, new string[0]);
+			Controller.Dumps[1] = Dump(BusData.Types.IBS_PCI, 0, new string[0]);
 
 			Assert.Same(first, BusDiagnosisLib.GetBusData());
 			Assert.Equal(BusData.Types.IBS_PCI, BusDiagnosisLib.GetBusData(true).Type);
@@ -101,7 +101,7 @@ namespace BelneVel.BusDiagnosis.Tests
 		public void DecodesEachParameterType()
 		{
 			string[] names = { "Bool", "Byte", "Word", "Word2", "DWord", "Next", "String" };
-			byte[] dump = Dump(0x0f, 1, names, 10, 1, 1, 200, 2, 2, 5, 3, 0x34, 0x12, 4, 1, 2, 3, 4, 1, 9, 20, 3, (byte)'A', (byte)'B', (byte)'C');
+			byte[] dump = Dump(BusData.Types.IBS_PCI, 1, names, 10, 1, 1, 200, 2, 2, 5, 3, 0x34, 0x12, 4, 1, 2, 3, 4, 1, 9, 20, 3, (byte)'A', (byte)'B', (byte)'C');
 
 			BusData data = new BusData(new ByteStream(dump));
 
@@ -115,7 +115,7 @@ namespace BelneVel.BusDiagnosis.Tests
 		[InlineData(new byte[] { 1 }, "-1")]
 		public void DecodesAnUnknownTagAndATruncatedDump(byte[] values, string text)
 		{
-			BusData data = new BusData(new ByteStream(Dump(0x0f, 1, new string[] { "Value" }, values)));
+			BusData data = new BusData(new ByteStream(Dump(BusData.Types.IBS_PCI, 1, new string[] { "Value" }, values)));
 
 			Assert.Equal(new string[] { text }, Texts(data.Participants[0]));
 		}
